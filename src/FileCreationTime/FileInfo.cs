@@ -1,0 +1,56 @@
+using System;
+using System.Runtime.InteropServices;
+using System.IO;
+
+namespace FileCreationTime
+{
+	public class FileInfo
+	{
+		private string fileName;
+
+		public FileInfo(string fileName)
+		{
+			this.fileName = fileName;
+		}
+
+		public DateTime CreationTime
+		{
+			get { return File.GetCreationTime(this.fileName); }
+			set
+			{
+				long t = value.ToFileTime();
+				IntPtr h = Win32.CreateFile(this.fileName, Win32.GENERIC_WRITE, 0, 0, Win32.OPEN_EXISTING, Win32.FILE_ATTRIBUTE_NORMAL, IntPtr.Zero);
+				try
+				{
+					Win32.SetFileTime(h, ref t, ref t, ref t);
+				}
+				finally
+				{
+					Win32.CloseHandle(h);
+				}
+			}
+		}
+
+		private class Win32
+		{
+			public static uint GENERIC_READ                                = (uint)0x80000000;
+			public static uint GENERIC_WRITE                               = (uint)0x40000000;
+			public static uint CREATE_NEW                                  = (uint)1;
+			public static uint CREATE_ALWAYS                               = (uint)2;
+			public static uint OPEN_EXISTING                               = (uint)3;
+			public static uint FILE_ATTRIBUTE_NORMAL                       = (uint)0x00000080;
+
+			[DllImport("coredll.dll", EntryPoint = "SetFileTime")]
+			public static extern bool SetFileTime(IntPtr hFile, ref Int64 lpCreationTime, ref Int64 lpLastAccessTime, ref Int64 lpLastWriteTime);
+
+			[DllImport("coredll.dll", EntryPoint = "GetFileTime")]
+			public static extern bool GetFileTime(IntPtr hFile, ref Int64 lpCreationTime, ref Int64 lpLastAccessTime, ref Int64 lpLastWriteTime);
+
+			[DllImport("coredll.dll", EntryPoint = "CreateFile")]
+			public static extern IntPtr CreateFile(string lpFileName, uint dwDesiredAccess, uint dwShareMode, uint lpSecurityAttributes, uint dwCreationDispostion, uint dwFlagsAndAttributes, IntPtr hTemplateFile);
+
+			[DllImport("coredll.dll", EntryPoint = "CloseHandle")]
+			public static extern bool CloseHandle(IntPtr hObject);
+		}
+	}
+}
