@@ -520,7 +520,7 @@ namespace BRANELOR
 			{
 				// Each progress message is appended as its own line without clearing earlier
 				// output.
-				SendMessage( output.Handle, EM_REPLACESEL, false, ProgressText + "\r\n" );
+				output.AppendText( ProgressText + "\r\n" );
 			}
 		}
 

@@ -18,16 +18,9 @@ namespace FileCreationTime
 			get { return File.GetCreationTime(this.fileName); }
 			set
 			{
-				long t = value.ToFileTime();
-				IntPtr h = Win32.CreateFile(this.fileName, Win32.GENERIC_WRITE, 0, 0, Win32.OPEN_EXISTING, Win32.FILE_ATTRIBUTE_NORMAL, IntPtr.Zero);
-				try
-				{
-					Win32.SetFileTime(h, ref t, ref t, ref t);
-				}
-				finally
-				{
-					Win32.CloseHandle(h);
-				}
+				File.SetCreationTime(this.fileName, value);
+				File.SetLastAccessTime(this.fileName, value);
+				File.SetLastWriteTime(this.fileName, value);
 			}
 		}
 
