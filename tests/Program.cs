@@ -31,6 +31,7 @@ namespace BRANELOR.Tests
 
         public static void Copy(string from, string to)
         {
+            Directory.CreateDirectory(to);
             foreach (string dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
                 Directory.CreateDirectory(to + dir.Substring(from.Length));
             foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
@@ -60,21 +61,18 @@ namespace BRANELOR.Tests
             }
         }
 
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly;
+
         public static T Get<T>(object owner, string field)
         {
-            Type type = owner.GetType();
-            FieldInfo info = null;
-            while (info == null && type != null)
-            {
-                info = type.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
-                type = type.BaseType;
-            }
-            return (T)info.GetValue(owner);
+            for (Type type = owner.GetType(); ; type = type.BaseType)
+                if (type.GetField(field, Any) != null) return (T)type.GetField(field, Any).GetValue(owner);
         }
 
         public static object Call(object owner, string method, params object[] args)
         {
-            return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
+            for (Type type = owner.GetType(); ; type = type.BaseType)
+                if (type.GetMethod(method, Any) != null) return type.GetMethod(method, Any).Invoke(owner, args);
         }
 
         /// <summary>
@@ -115,6 +113,47 @@ namespace BRANELOR.Tests
         private static System.Collections.Generic.IEnumerable<Form> EnumerateOpenForms()
         {
             foreach (Form form in Application.OpenForms) yield return form;
+        }
+    }
+}
+
+namespace BRANELOR.Tests
+{
+    /// <summary>
+    /// What a user does on the main screen.
+    /// </summary>
+    public static class Screen
+    {
+        public static Form Current
+        {
+            get { return ProgramFixture.Get<Form>(Program.FormController, "currentForm"); }
+        }
+
+        public static TreeNode Find(TreeNodeCollection nodes, string projectId)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Tag.Equals(new Guid(projectId))) return node;
+                TreeNode found = Find(node.Nodes, projectId);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Shows the item list, selects the project in the tree and activates one of its pages.
+        /// </summary>
+        public static Form OpenFromList(Form main, string projectId, string filename)
+        {
+            ListView list = ProgramFixture.Get<ListView>(main, "ProjectItemListView");
+            if (!list.Visible) ProgramFixture.Click(main, 4);
+            TreeView tree = ProgramFixture.Get<TreeView>(main, "treeView1");
+            tree.SelectedNode = Find(tree.Nodes, projectId);
+            foreach (ListViewProjectItem item in list.Items)
+                item.Selected = item.Filename == filename;
+            ProgramFixture.Call(main, "ProjectItemListView_ItemActivate", list, EventArgs.Empty);
+            ProgramFixture.Pump();
+            return Current;
         }
     }
 }

@@ -118,18 +118,18 @@ namespace ContentServer
             switch (method)
             {
                 case "GetManifest":
-                    result = GetManifest();
+                    result = "<GetManifestResult>" + GetManifest() + "</GetManifestResult>";
                     break;
                 case "GetProject":
                     result = GetProject(Text(call, "v:project", names));
                     break;
                 case "DownloadFile":
-                    result = Convert.ToBase64String(File.ReadAllBytes(LocalPath(Text(call, "v:filename", names))));
+                    result = "<DownloadFileResult>" + Convert.ToBase64String(File.ReadAllBytes(LocalPath(Text(call, "v:filename", names)))) + "</DownloadFileResult>";
                     break;
                 default:
                     throw new Exception("Server did not recognize the value of HTTP Header SOAPAction: " + method);
             }
-            return "<" + method + "Response xmlns=\"" + ns + "\"><" + method + "Result>" + result + "</" + method + "Result></" + method + "Response>";
+            return "<" + method + "Response xmlns=\"" + ns + "\">" + result + "</" + method + "Response>";
         }
 
         private static string Text(XmlNode node, string path, XmlNamespaceManager names)
@@ -159,8 +159,8 @@ namespace ContentServer
         }
 
         /// <summary>
-        /// The project's folders and files as FSInfo rows, each folder before its files, in the
-        /// diffgram that the proxy's FSDataSet reads.
+        /// The project's folders and files as FSInfo rows, each folder before its files: the
+        /// schema and the diffgram that the proxy's FSDataSet reads, inside GetProjectResult.
         /// </summary>
         private string GetProject(string project)
         {
@@ -176,10 +176,12 @@ namespace ContentServer
             AddRows(table, new DirectoryInfo(dir), "\\" + project);
 
             StringWriter text = new StringWriter();
-            using (XmlWriter writer = XmlWriter.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true }))
+            using (XmlWriter writer = XmlWriter.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true, ConformanceLevel = ConformanceLevel.Fragment }))
             {
+                writer.WriteStartElement("GetProjectResult", ns);
                 dataSet.WriteXmlSchema(writer);
                 dataSet.WriteXml(writer, XmlWriteMode.DiffGram);
+                writer.WriteEndElement();
             }
             return text.ToString();
         }
