@@ -7,7 +7,7 @@ namespace BRANELOR
 {
     /// <summary>
     /// The program's settings, read from the appSettings of BRANELOR.exe.config. The folders end
-    /// with a separator; empty ones default to the Content and Data folders beside the executable.
+    /// with a backslash; empty ones default to the Content and Data folders beside the executable.
     /// </summary>
     public static class AppSettings
     {
@@ -24,9 +24,11 @@ namespace BRANELOR
         static AppSettings()
         {
             KeyValueConfigurationCollection settings = ConfigurationManager.OpenExeConfiguration(configFile).AppSettings.Settings;
-            string folder = Path.GetDirectoryName(configFile) + Path.DirectorySeparatorChar;
-            ContentLocation = Read(settings, "ContentLocation", folder + "Content" + Path.DirectorySeparatorChar);
-            DataLocation = Read(settings, "DataLocation", folder + "Data" + Path.DirectorySeparatorChar);
+            // Folders take the handheld's backslash form, as the program builds every path below
+            // them with backslashes (MONO_IOMAP maps them).
+            string folder = Path.GetDirectoryName(configFile) + "\\";
+            ContentLocation = Read(settings, "ContentLocation", folder + "Content\\").Replace('/', '\\');
+            DataLocation = Read(settings, "DataLocation", folder + "Data\\").Replace('/', '\\');
             ServerName = Read(settings, "ServerName", "");
             UserName = Read(settings, "UserName", "");
             Password = Read(settings, "Password", "");

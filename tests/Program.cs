@@ -21,8 +21,8 @@ namespace BRANELOR.Tests
 
         public ProgramFixture(bool withSamples = true)
         {
-            AppSettings.ContentLocation = Root + "/Content/";
-            AppSettings.DataLocation = Root + "/Data/";
+            AppSettings.ContentLocation = (Root + "/Content/").Replace('/', '\\');
+            AppSettings.DataLocation = (Root + "/Data/").Replace('/', '\\');
             AppSettings.StartProjectId = Guid.Empty;
             AppSettings.CheckForContentUpdates = false;
             Directory.CreateDirectory(AppSettings.ContentLocation);
@@ -103,6 +103,10 @@ namespace BRANELOR.Tests
 
         public void Dispose()
         {
+            // frmMain's timer is static: a later test's frmMain must not find this one's handler.
+            frmMain main = Started == null ? null : Get<frmMain>(Program.FormController, "frmMain");
+            if (main != null)
+                Get<Timer>(main, "myTimer").Tick -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "TimerEventProcessor");
             foreach (Form form in new System.Collections.Generic.List<Form>(EnumerateOpenForms()))
             {
                 form.Dispose();
