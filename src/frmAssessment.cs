@@ -41,6 +41,11 @@ namespace BRANELOR
         public frmAssessment()
         {
             InitializeComponent();
+            // The handheld keeps the toolbar below the client area; here it is docked below the
+            // fixed layout. Mono's default font does not fit the 20-pixel buttons, Tahoma does.
+            toolBar1.Dock = DockStyle.Bottom;
+            ClientSize = new System.Drawing.Size(ClientSize.Width, ClientSize.Height + toolBar1.Height);
+            Font = new System.Drawing.Font("Tahoma", 8F, System.Drawing.FontStyle.Regular);
             afterSelectRegistered = false;
             Cursor.Current = Cursors.Default;
 

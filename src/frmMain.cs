@@ -22,9 +22,13 @@ namespace BRANELOR
 		public frmMain()
 		{
 			InitializeComponent();
+            // The handheld keeps the toolbar below the client area; here it is docked at the bottom
+            // of it, so the tree leaves it room.
+            toolBar1.Dock = DockStyle.Bottom;
+            toolBar1.SendToBack();
             boolParameterDelegate = new MainBoolParameterDelegate(LoadProjects);
-            // With the item list hidden, the tree takes the form's height minus the header label.
-            treeView1.Height = this.Bounds.Height - lblProjects.Height;
+            // With the item list hidden, the tree takes the form's height minus the header label and the toolbar.
+            treeView1.Height = this.ClientSize.Height - toolBar1.Height - lblProjects.Height;
             LoadProjects(true);
 
             ProjectItemListView.Columns.Add("Name", 140, HorizontalAlignment.Left);
@@ -326,7 +330,7 @@ namespace BRANELOR
                     {
                         ProjectItemListView.Visible = false;
                         lblResource.Visible = false;
-                        treeView1.Height = this.Bounds.Height - lblProjects.Height;
+                        treeView1.Height = this.ClientSize.Height - toolBar1.Height - lblProjects.Height;
                         splitter1.Visible = false;
                         toolBar1.Buttons[2].Pushed = false;
  
