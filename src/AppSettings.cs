@@ -38,7 +38,7 @@ namespace BRANELOR
 
         private static string Read(KeyValueConfigurationCollection settings, string key, string defaultValue)
         {
-            if (settings[key] == null || settings[key].Value == "") return defaultValue;
+            if (settings[key] == null || String.IsNullOrEmpty(settings[key].Value)) return defaultValue;
             return settings[key].Value;
         }
 

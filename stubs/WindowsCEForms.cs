@@ -25,17 +25,29 @@ namespace Microsoft.WindowsCE.Forms
     }
 
     /// <summary>
-    /// The shell's notification bubble: it only keeps what it is given. The shell raises
-    /// ResponseSubmitted when the user submits the bubble's HTML form.
+    /// The shell's notification bubble: it keeps what it is given and, where the shell would pop
+    /// the bubble up, prints its caption to the console. The shell raises ResponseSubmitted when
+    /// the user submits the bubble's HTML form.
     /// </summary>
     public class Notification : Component
     {
+        private bool visible;
+
         public string Text;
         public string Caption;
         public bool Critical;
         public int InitialDuration;
-        public bool Visible;
         public Icon Icon;
+
+        public bool Visible
+        {
+            get { return visible; }
+            set
+            {
+                if (value && !visible) Console.WriteLine("Notification shown: " + Caption);
+                visible = value;
+            }
+        }
 
         public event ResponseSubmittedEventHandler ResponseSubmitted;
 
