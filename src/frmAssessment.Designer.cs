@@ -162,7 +162,6 @@ namespace BRANELOR
             this.treeViewNav.Name = "treeViewNav";
             this.treeViewNav.Size = new System.Drawing.Size(116, 154);
             this.treeViewNav.TabIndex = 0;
-            this.treeViewNav.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeViewNav_AfterSelect);
             // 
             // panelHeader
             // 

@@ -74,6 +74,24 @@ namespace BRANELOR.Tests
         }
 
         [Fact]
+        public void APageChosenInTheContentsPopupOpensOnce()
+        {
+            using (ProgramFixture program = new ProgramFixture())
+            {
+                Form form = Screen.OpenFromList(program.Start(), ProgramFixture.Course, "quiz.aml");
+                ProgramFixture.Call(form, "frmAssessment_Activated", null, null);
+                ProgramFixture.Click(form, 10);
+                TreeView contents = ProgramFixture.Get<TreeView>(form, "treeViewNav");
+                contents.SelectedNode = contents.Nodes[1];
+                ProgramFixture.Pump();
+                Assert.IsType<frmVideo>(Screen.Current);
+
+                Program.FormController.GoBack();
+                Assert.Same(form, Screen.Current);
+            }
+        }
+
+        [Fact]
         public void EachQuestionTypeWritesItsAnswerAndReadsItBack()
         {
             XmlDocument questions = new XmlDocument();
