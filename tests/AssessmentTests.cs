@@ -29,6 +29,8 @@ namespace BRANELOR.Tests
                 Assert.True(ProgramFixture.Get<Panel>(form, "panelWelcome").Visible);
 
                 ProgramFixture.Call(form, "buttonStart_Click", null, null);
+                Assert.True(ProgramFixture.Get<Panel>(form, "panelHeader").Bottom <= ProgramFixture.Get<Panel>(form, "panelQuestion").Top);
+                Assert.True(ProgramFixture.Get<Panel>(form, "panelNav").Bottom <= ProgramFixture.Get<ToolBar>(form, "toolBar1").Top);
                 Assert.Equal("Sample Assessment", Label(form, "labelTitle").Text);
                 Assert.Equal("Basics", Label(form, "labelSection").Text);
                 Assert.Equal("1/5", Label(form, "labelQuestionNumber").Text);

@@ -21,6 +21,8 @@ namespace BRANELOR.Tests
                 Assert.Equal("Sample Course", root.Nodes[0].Text);
                 Assert.Equal("Sample Module", root.Nodes[0].Nodes[0].Text);
                 Assert.True(File.Exists(AppSettings.ContentLocation + "manifest.xml"));
+                ToolBar toolBar = ProgramFixture.Get<ToolBar>(main, "toolBar1");
+                Assert.True(tree.Bottom <= toolBar.Top && toolBar.Bottom <= main.ClientSize.Height);
             }
         }
     }
