@@ -33,7 +33,8 @@ namespace BRANELOR
             UserName = Read(settings, "UserName", "");
             Password = Read(settings, "Password", "");
             CheckForContentUpdates = Read(settings, "CheckForContentUpdates", "false").ToLower() == "true";
-            StartProjectId = Manifest.IsGuid(Read(settings, "StartProjectId", "")) ? new Guid(Read(settings, "StartProjectId", "")) : Guid.Empty;
+            string startProjectId = Read(settings, "StartProjectId", "");
+            StartProjectId = Manifest.IsGuid(startProjectId) ? new Guid(startProjectId) : Guid.Empty;
         }
 
         private static string Read(KeyValueConfigurationCollection settings, string key, string defaultValue)

@@ -77,7 +77,7 @@ namespace ContentServer
             {
                 context.Response.StatusCode = 500;
                 response = Envelope("<soap:Fault><faultcode>soap:Server</faultcode><faultstring>"
-                    + SecurityElement(ex.Message) + "</faultstring><detail /></soap:Fault>");
+                    + Escape(ex.Message) + "</faultstring><detail /></soap:Fault>");
             }
             byte[] bytes = Encoding.UTF8.GetBytes(response);
             context.Response.ContentType = "text/xml; charset=utf-8";
@@ -92,7 +92,7 @@ namespace ContentServer
                 + "\"><soap:Body>" + body + "</soap:Body></soap:Envelope>";
         }
 
-        private static string SecurityElement(string text)
+        private static string Escape(string text)
         {
             return System.Security.SecurityElement.Escape(text);
         }
@@ -153,7 +153,7 @@ namespace ContentServer
                 doc.Load(resourceManifest);
                 string version = doc.DocumentElement.GetAttribute("version");
                 manifest.AppendFormat("<project identifier=\"{0}\" version=\"{1}\"><title>{2}</title></project>",
-                    Path.GetFileName(dir), version == "" ? "1" : version, SecurityElement(doc.DocumentElement.GetAttribute("title")));
+                    Path.GetFileName(dir), version == "" ? "1" : version, Escape(doc.DocumentElement.GetAttribute("title")));
             }
             return manifest.Append("</projects></manifest>").ToString();
         }
