@@ -224,7 +224,7 @@ namespace BRANELOR.Tests
                 FSCommand(flash, "__branelor_file_read", "missing|notes");
                 Assert.Equal("a|bc", player.GetVariable("notes"));
 
-                FSCommand(flash, "__branelor_file_delete", "my notes1".Replace(" ", "."));
+                FSCommand(flash, "__branelor_file_delete", "my.notes1");
                 Assert.False(File.Exists(AppSettings.DataLocation + "mynotes1"));
             }
         }

@@ -11,18 +11,9 @@ namespace BRANELOR.ProjectService {
     [System.Xml.Serialization.XmlRootAttribute("FSDataSet")]
     public class FSDataSet : DataSet {
         
-        private FSInfoDataTable tableFSInfo;
-        
         public FSDataSet() {
             this.DataSetName = "FSDataSet";
-            this.tableFSInfo = new FSInfoDataTable();
-            this.Tables.Add(this.tableFSInfo);
-        }
-        
-        public FSInfoDataTable FSInfo {
-            get {
-                return this.tableFSInfo;
-            }
+            this.Tables.Add(new FSInfoDataTable());
         }
         
         public class FSInfoDataTable : DataTable {
