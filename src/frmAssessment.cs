@@ -23,6 +23,11 @@ namespace BRANELOR
         /// hook and unhook goes through this flag.
         /// </summary>
         private bool afterSelectRegistered;
+        /// <summary>
+        /// True while a question shows (not the welcome or thanks page). Deactivate reads this, as
+        /// it can come after the form is hidden, when every panel reads as not visible.
+        /// </summary>
+        private bool answering;
 
         private Assessment.AssessmentController controller;
 
@@ -78,6 +83,7 @@ namespace BRANELOR
             tempfile = datatempfilename;
             Program.Manifest.PopulateProjectItemsTreeView(treeViewNav, Program.FormController.CurrentProject.ID, Program.FormController.CurrentFilename);
             panelThanks.Visible = false;
+            answering = System.IO.File.Exists(datatempfilename);
             // Check if we are currently part way through an assessment
             if (System.IO.File.Exists(datatempfilename))
             {
@@ -293,7 +299,7 @@ namespace BRANELOR
         {
             log.Debug("Assessment deactivated");
             // save the current answer to a temp file
-            if (!panelThanks.Visible && !panelWelcome.Visible)
+            if (answering)
             {
                 // The on-screen answer is read into the question before the whole set is written.
                 controller.UpdateCurrentAnswer();
@@ -340,18 +346,20 @@ namespace BRANELOR
             {
                 controller.Init(questionFile, answerFile, tempfile);
                 UpdateAssessmentButtons();
+                answering = true;
             }
         }
 
         private void buttonSave_Click(object sender, EventArgs e)
         {
-            // Reads the last question's on-screen answer first so the save includes it. Showing
-            // the thanks panel afterwards stops Deactivate from saving again.
+            // Reads the last question's on-screen answer first so the save includes it. Leaving the
+            // question page afterwards stops Deactivate from saving again.
             controller.UpdateCurrentAnswer();
             controller.SaveAnswers();
             controller.SubmitAnswers();
 
             panelThanks.Visible = true;
+            answering = false;
         }
     }
 }

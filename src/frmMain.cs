@@ -272,7 +272,7 @@ namespace BRANELOR
         {
             TreeNode tn = e.Node;
             Guid projectId = (Guid)tn.Tag;
-            ProjectItemListView.Clear();
+            ProjectItemListView.Items.Clear();
             LoadProjectItems(projectId);
 
             selectedProjectId = projectId;

@@ -76,6 +76,28 @@ namespace BRANELOR.Tests
         }
 
         [Fact]
+        public void LeavingFromTheWelcomeOrAfterSaveWritesNothingAndComingBackSaysCompleted()
+        {
+            using (ProgramFixture program = new ProgramFixture())
+            {
+                // As under Mono, Deactivate comes after the program has hidden the form.
+                Form form = Screen.OpenFromList(program.Start(), ProgramFixture.Course, "quiz.aml");
+                Program.FormController.GoBack();
+                ProgramFixture.Call(form, "frmAssessment_Deactivate", null, null);
+                Assert.False(File.Exists(DataFile(".tmp")));
+
+                Program.FormController.GoForward();
+                ProgramFixture.Call(form, "buttonStart_Click", null, null);
+                for (int i = 0; i < 4; i++) ProgramFixture.Call(form, "buttonNext_Click", null, null);
+                ProgramFixture.Call(form, "buttonSave_Click", null, null);
+                Program.FormController.GoBack();
+                ProgramFixture.Call(form, "frmAssessment_Deactivate", null, null);
+                Program.FormController.GoForward();
+                Assert.Contains("already completed", Label(form, "labelWelcome").Text);
+            }
+        }
+
+        [Fact]
         public void APageChosenInTheContentsPopupOpensOnce()
         {
             using (ProgramFixture program = new ProgramFixture())

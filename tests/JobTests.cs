@@ -52,6 +52,10 @@ namespace BRANELOR.Tests
 
                 ProgramFixture.Call(main, "listContextDetails_Click", null, null);
                 Assert.Equal(View.Details, list.View);
+                ProgramFixture.Call(main, "Main_Activated", null, null);
+                tree.SelectedNode = Screen.Find(tree.Nodes, ProgramFixture.Module);
+                Assert.Equal(new[] { "Name", "Date Modified" }, new[] { list.Columns[0].Text, list.Columns[1].Text });
+                Assert.Equal("Introduction", list.Items[0].Text);
                 ProgramFixture.Click(main, 4);
                 Assert.False(list.Visible);
             }
