@@ -85,7 +85,7 @@ namespace BRANELOR
             panelThanks.Visible = false;
             answering = System.IO.File.Exists(datatempfilename);
             // Check if we are currently part way through an assessment
-            if (System.IO.File.Exists(datatempfilename))
+            if (answering)
             {
                 // A temp file means answers are in progress, so Init resumes from it and the
                 // welcome screen is skipped.
