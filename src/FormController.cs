@@ -63,7 +63,9 @@ namespace BRANELOR
         {
             log.DebugFormat("Called OpenProject ProjectID: {0}", projectId.ToString());
             historyList.Clear();
+            curHistoryIdx = -1;
             currentProject = Program.Manifest.GetProject(projectId);
+            defaultProjectItem = null;
             if (currentProject != null)
                 defaultProjectItem = currentProject.GetDefaultProjectItem();
             if (defaultProjectItem != null)
@@ -400,6 +402,8 @@ namespace BRANELOR
                 frmSync.Close();
             if (frmVideo != null)
                 frmVideo.Close();
+            if (frmOptions != null)
+                frmOptions.Close();
             if (frmMain != null)
                 frmMain.Close();
         }

@@ -85,7 +85,7 @@ namespace BRANELOR
         /// </summary>
         public List<ProjectItem> GetProjectItems(Guid projectId)
         {
-            foreach (Project p in projectList)
+            foreach (Project p in AllProjects)
                 if (p.ID == projectId) return p.ProjectItems;
 
             return new List<ProjectItem>();
@@ -93,7 +93,7 @@ namespace BRANELOR
 
         public bool HasNext(Guid projectId, string currentfilename)
         {
-            foreach (Project p in projectList)
+            foreach (Project p in AllProjects)
             {
                 if (p.ID == projectId) return HasNext(p.ProjectItems, currentfilename);
             }
@@ -127,7 +127,7 @@ namespace BRANELOR
 
         public bool HasPrevious(Guid projectId, string currentfilename)
         {
-            foreach (Project p in projectList)
+            foreach (Project p in AllProjects)
             {
                 if (p.ID == projectId) return HasPrevious(p.ProjectItems, currentfilename, 0);
             }
@@ -161,7 +161,7 @@ namespace BRANELOR
 
         public ProjectItem GetNext(Guid projectId, string currentfilename)
         {
-            foreach (Project p in projectList)
+            foreach (Project p in AllProjects)
             {
                 if (p.ID == projectId) return GetNext(p.ProjectItems, currentfilename);
             }
@@ -195,7 +195,7 @@ namespace BRANELOR
 
         public ProjectItem GetPrevious(Guid projectId, string currentfilename)
         {
-            foreach (Project p in projectList)
+            foreach (Project p in AllProjects)
             {
                 if (p.ID == projectId) return GetPrevious(p.ProjectItems, currentfilename, null);
             }
@@ -277,7 +277,7 @@ namespace BRANELOR
 
         public Project GetProject(Guid projectId)
         {
-            foreach (Project p in projectList)
+            foreach (Project p in AllProjects)
                 if (p.ID == projectId) return p;
             return null;
         }
@@ -314,8 +314,7 @@ namespace BRANELOR
                     string title = "<unknown>";
                     Guid parentId = Guid.Empty;
                     int version = 1;
-                    // The folder name must be a GUID. A bad name throws FormatException, which
-                    // neither catch below handles, so the whole rebuild stops.
+                    // The folder name must be a GUID; a folder with another name is skipped.
                     Guid id = new Guid(d.Name);
                     Guid defaultProjectItemId = Guid.Empty;
                     if (root.HasAttribute("title"))
@@ -328,8 +327,7 @@ namespace BRANELOR
                     }
                     if (root.HasAttribute("version"))
                     {
-                        // A non-numeric version also throws a FormatException that is not caught
-                        // here.
+                        // A non-numeric version also skips the folder.
                         version = Convert.ToInt32(root.Attributes["version"].Value);
                     }
                     if (root.HasAttribute("defaultitem"))
@@ -345,6 +343,10 @@ namespace BRANELOR
                     // do nothing
                 }
                 catch (FileNotFoundException) // if we haven't got a manifest skip and continue 
+                {
+                    // do nothing
+                }
+                catch (FormatException) // if the folder name or version is not valid skip and continue
                 {
                     // do nothing
                 }
@@ -407,11 +409,11 @@ namespace BRANELOR
                     // An absent attribute gives an empty string, so version defaults to 1.
                     if (sVersion == "") sVersion = "1";
 
-                    if (((XmlElement)projectnode).HasAttribute("deafultitem"))
+                    if (((XmlElement)projectnode).HasAttribute("defaultitem"))
                     {
-                        if (IsGuid(((XmlElement)projectnode).Attributes["deafultitem"].Value))
+                        if (IsGuid(((XmlElement)projectnode).Attributes["defaultitem"].Value))
                         {
-                            defaultprojectitemId = new Guid(((XmlElement)projectnode).Attributes["deafultitem"].Value);
+                            defaultprojectitemId = new Guid(((XmlElement)projectnode).Attributes["defaultitem"].Value);
                         }
                         else
                         {
@@ -454,7 +456,8 @@ namespace BRANELOR
                                 // do nothing
                             }
 
-                            projectList.Add(newProject);
+                            Project parentProject = GetProject(parent);
+                            (parentProject == null ? projectList : parentProject.Projects).Add(newProject);
                         }
                         else if (node.Name == "projects")
                         {
@@ -564,6 +567,7 @@ namespace BRANELOR
                     XmlElement projectNode = xmlManifest.CreateElement("project");
                     projectNode.SetAttribute("identifier", p.ID.ToString());
                     projectNode.SetAttribute("version", p.Version.ToString());
+                    projectNode.SetAttribute("defaultitem", p.DefaultProjectItemId.ToString());
                     projectList.AppendChild(projectNode);
 
                     XmlElement titleNode = xmlManifest.CreateElement("title");
@@ -591,6 +595,28 @@ namespace BRANELOR
         public List<Project> ProjectList
         {
             get { return projectList; }
+        }
+
+        /// <summary>
+        /// Every project of the tree, each before its sub-projects.
+        /// </summary>
+        public List<Project> AllProjects
+        {
+            get
+            {
+                List<Project> all = new List<Project>();
+                AddAll(projectList, all);
+                return all;
+            }
+        }
+
+        private static void AddAll(List<Project> projects, List<Project> all)
+        {
+            foreach (Project p in projects)
+            {
+                all.Add(p);
+                AddAll(p.Projects, all);
+            }
         }
     }
 }

@@ -146,14 +146,14 @@ namespace BRANELOR
 
 				// now we have the list of current projects and their creation time
 				// we need to iterate through the projects and see if we need to update
-				foreach (Project proj in serverManifest.ProjectList)
+				foreach (Project proj in serverManifest.AllProjects)
 				{
 					if(stopDownloadRequested)
 						break;
 					
 					// look for project in dev manifest
 					bool found = false;
-					foreach(Project devProj in devManifest.ProjectList)
+					foreach(Project devProj in devManifest.AllProjects)
 					{
 						if(devProj.ID == proj.ID)
 						{
@@ -383,11 +383,11 @@ namespace BRANELOR
 				Manifest devManifest = new Manifest();
 				devManifest.Load(false);
 
-				foreach(Project project in serverManifest.ProjectList)
+				foreach(Project project in serverManifest.AllProjects)
 				{
 					bool found = false;
 					// look for project in dev manifest
-					foreach(Project devProject in devManifest.ProjectList)
+					foreach(Project devProject in devManifest.AllProjects)
 					{
 						if(devProject.ID == project.ID)
 						{

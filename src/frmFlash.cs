@@ -281,7 +281,7 @@ namespace BRANELOR
 			panelPopup.Visible = false;
 		}
 
-		private static readonly ILog log = LogManager.GetLogger(typeof(frmReader));
+		private static readonly ILog log = LogManager.GetLogger(typeof(frmFlash));
 		public void Open(string filename)
 		{
 			log.DebugFormat("Open {0}", filename);
@@ -558,7 +558,7 @@ namespace BRANELOR
 					WindowState=FormWindowState.Maximized;
 					Menu=null;
 					this.Controls.Remove(this.toolBar1);
-					FlashPlayer.SetVariable("__branelor_fullScreen", "1");
+					if (!flashPlayerError) FlashPlayer.SetVariable("__branelor_fullScreen", "1");
 					break;
 				}
 				

@@ -299,6 +299,7 @@ namespace BRANELOR
 			Assembly assembly = Assembly.GetExecutingAssembly();
 			Stream stream = assembly.GetManifestResourceStream( "BRANELOR.logonotify.ico" );
 			notificationSync.Icon = new Icon( stream );
+			stream.Close();
 			notificationSync.Caption = "BRANELOR Content Update";
 			notificationSync.Critical = false;
 

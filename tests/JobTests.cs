@@ -139,6 +139,10 @@ namespace BRANELOR.Tests
                 Assert.Equal("images\\picture.png", controller.CurrentFilename);
                 controller.GoDefault();
                 Assert.Equal("welcome.htm", controller.CurrentFilename);
+
+                controller.OpenProject(new Guid(ProgramFixture.Course), true);
+                Assert.Equal("welcome.htm", controller.CurrentFilename);
+                Assert.False(controller.CanGoForward);
             }
         }
 

@@ -24,11 +24,31 @@ namespace BRANELOR.Tests
         }
 
         [Fact]
-        public void Rebuild_SkipsAFolderWithoutResourceManifestAndMakesAnOrphanTopLevel()
+        public void Load_ReadsBackTheTreeAndDefaultItemThatARebuildWrote()
+        {
+            using (new ProgramFixture())
+            {
+                Guid item = Guid.NewGuid();
+                string course = AppSettings.ContentLocation + ProgramFixture.Course + "\\resourcemanifest.xml";
+                File.WriteAllText(course, File.ReadAllText(course).Replace("<resourcemanifest ", "<resourcemanifest defaultitem=\"" + item + "\" "));
+                Manifest manifest = new Manifest();
+                manifest.Load(false);
+                Assert.Equal("Introduction", manifest.GetProjectItems(new Guid(ProgramFixture.Module))[0].Title);
+
+                manifest.Load(false);
+                Assert.Single(manifest.ProjectList);
+                Assert.Same(manifest.ProjectList[0].Projects[0], manifest.GetProject(new Guid(ProgramFixture.Module)));
+                Assert.Equal(item, manifest.ProjectList[0].DefaultProjectItemId);
+            }
+        }
+
+        [Fact]
+        public void Rebuild_SkipsAFolderWithoutResourceManifestOrAGuidNameAndMakesAnOrphanTopLevel()
         {
             using (new ProgramFixture(false))
             {
                 ProgramFixture.Copy(Path.Combine(ProgramFixture.Samples, ProgramFixture.Module), AppSettings.ContentLocation + ProgramFixture.Module);
+                ProgramFixture.Copy(Path.Combine(ProgramFixture.Samples, ProgramFixture.Course), AppSettings.ContentLocation + "Sample Course copy");
                 Directory.CreateDirectory(AppSettings.ContentLocation + Guid.NewGuid());
 
                 Manifest manifest = new Manifest();

@@ -50,6 +50,11 @@ namespace BRANELOR.Domain
             get { return version; }
         }
 
+        public Guid DefaultProjectItemId
+        {
+            get { return defaultProjectItemId; }
+        }
+
         public List<ProjectItem> ProjectItems
         {
             get { return projectItems; }

@@ -15,7 +15,7 @@ namespace BRANELOR.ProjectService {
         private AuthHeader authHeaderValueField;
         
         public BRANELORProjectService() {
-            this.Url = "http://www.vendor.example/BRANELOR2ProjectService/BRANELORProjectService.asmx";
+            this.Url = "https://www.vendor.example/BRANELOR2ProjectService/BRANELORProjectService.asmx";
         }
         
         public AuthHeader AuthHeaderValue {
