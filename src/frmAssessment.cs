@@ -129,8 +129,9 @@ namespace BRANELOR
 
         public void DisplayQuestion(Assessment.IQuestion question)
         {
-            // Each question type builds its own controls in panelAnswer and receives the input
-            // panel.
+            // The previous question's controls are disposed, not only removed; each question type
+            // then builds its own controls in panelAnswer and receives the input panel.
+            for (int i = panelAnswer.Controls.Count - 1; i >= 0; i--) panelAnswer.Controls[i].Dispose();
             question.Render(panelAnswer, labelQuestion, sip);
         }
 

@@ -43,7 +43,6 @@ namespace BRANELOR.Assessment
         public void Render(System.Windows.Forms.Panel panel, System.Windows.Forms.Label labelQuestion, Microsoft.WindowsCE.Forms.InputPanel sip)
         {
             // Clear the panel, update the question and the working
-            for (int i = panel.Controls.Count - 1; i >= 0; i--) panel.Controls[i].Dispose();
             panel.Controls.Clear();
             labelQuestion.Text = questionText;
 

@@ -34,7 +34,6 @@ namespace BRANELOR.Assessment
 
         public void Render(Panel panel, Label labelQuestion, InputPanel sip)
         {
-            for (int i = panel.Controls.Count - 1; i >= 0; i--) panel.Controls[i].Dispose();
             panel.Controls.Clear();
             labelQuestion.Text = questionText;
 

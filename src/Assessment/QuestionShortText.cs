@@ -42,7 +42,6 @@ namespace BRANELOR.Assessment
         /// <param name="sip"></param>
         public void Render(Panel panel, Label labelQuestion, Microsoft.WindowsCE.Forms.InputPanel sip)
         {
-            for (int i = panel.Controls.Count - 1; i >= 0; i--) panel.Controls[i].Dispose();
             panel.Controls.Clear();
             this.sip = sip;
             labelQuestion.Text = questionText;

@@ -32,7 +32,6 @@ namespace BRANELOR.Assessment
 		{
 			log.Debug( "Render called" );
 
-			for ( int i = panel.Controls.Count - 1; i >= 0; i-- ) panel.Controls[i].Dispose();
 			panel.Controls.Clear();
 			labelQuestion.Text = this.questionText;
 

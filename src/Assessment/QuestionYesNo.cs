@@ -37,7 +37,6 @@ namespace BRANELOR.Assessment
         public void Render(Panel panel, Label labelQuestion, Microsoft.WindowsCE.Forms.InputPanel sip)
         {
             log.Debug("Render called");
-            for (int i = panel.Controls.Count - 1; i >= 0; i--) panel.Controls[i].Dispose();
             panel.Controls.Clear();
             labelQuestion.Text = questionText;
 
