@@ -14,7 +14,7 @@ namespace BRANELOR
 		private System.Windows.Forms.ImageList listSmallImageList;
 		private System.Windows.Forms.ImageList listLargeImageList;
 		private System.Windows.Forms.ImageList treeImageList;
-		private System.Windows.Forms.ContextMenu listComtextMenu;
+		private System.Windows.Forms.ContextMenu listContextMenu;
 		private System.Windows.Forms.MenuItem listContextLargeIcons;
 		private System.Windows.Forms.MenuItem listContextSmallIcons;
 		private System.Windows.Forms.MenuItem listContextList;
@@ -80,7 +80,7 @@ namespace BRANELOR
 			this.menuAbout = new System.Windows.Forms.MenuItem();
 			this.mainMenu2 = new System.Windows.Forms.MainMenu();
 			this.notification1 = new Microsoft.WindowsCE.Forms.Notification();
-			this.listComtextMenu = new System.Windows.Forms.ContextMenu();
+			this.listContextMenu = new System.Windows.Forms.ContextMenu();
 			this.listContextLargeIcons = new System.Windows.Forms.MenuItem();
 			this.listContextSmallIcons = new System.Windows.Forms.MenuItem();
 			this.listContextList = new System.Windows.Forms.MenuItem();
@@ -134,12 +134,12 @@ namespace BRANELOR
 			this.notification1.Text = "notification1";
 			this.notification1.ResponseSubmitted += new Microsoft.WindowsCE.Forms.ResponseSubmittedEventHandler(this.notification1_ResponseSubmitted);
 			// 
-			// listComtextMenu
+			// listContextMenu
 			// 
-			this.listComtextMenu.MenuItems.Add(this.listContextLargeIcons);
-			this.listComtextMenu.MenuItems.Add(this.listContextSmallIcons);
-			this.listComtextMenu.MenuItems.Add(this.listContextList);
-			this.listComtextMenu.MenuItems.Add(this.listContextDetails);
+			this.listContextMenu.MenuItems.Add(this.listContextLargeIcons);
+			this.listContextMenu.MenuItems.Add(this.listContextSmallIcons);
+			this.listContextMenu.MenuItems.Add(this.listContextList);
+			this.listContextMenu.MenuItems.Add(this.listContextDetails);
 			// 
 			// listContextLargeIcons
 			// 
@@ -230,7 +230,7 @@ namespace BRANELOR
 			// ProjectItemListView
 			// 
 			this.ProjectItemListView.Activation = System.Windows.Forms.ItemActivation.OneClick;
-			this.ProjectItemListView.ContextMenu = this.listComtextMenu;
+			this.ProjectItemListView.ContextMenu = this.listContextMenu;
 			this.ProjectItemListView.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.ProjectItemListView.FullRowSelect = true;
 			this.ProjectItemListView.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
