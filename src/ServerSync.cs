@@ -21,7 +21,7 @@ namespace BRANELOR
 	{
 		private const int DURATION						= 7;
 				
-		public BoolParameterDelegate	stringParameterDelegate;
+		public BoolParameterDelegate	boolParameterDelegate;
 		public IntParameterDelegate		intParameterDelegate;
 		
 
@@ -493,7 +493,7 @@ namespace BRANELOR
 		/// Stops the check thread.
 		/// </para>
 		/// </summary>
-		private void StoptCheck()
+		private void StopCheck()
 		{
 			Debug.WriteLine("ServerSync:StopCheck called");
 			if(isCheckRunning)
