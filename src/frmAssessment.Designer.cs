@@ -325,7 +325,7 @@ namespace BRANELOR
             this.Name = "frmAssessment";
             this.Text = "BRANELOR ";
             this.Deactivate += new System.EventHandler(this.frmAssessment_Deactivate);
-            this.Closed += new System.EventHandler(this.Reader_Closed);
+            this.Closed += new System.EventHandler(this.Assessment_Closed);
             this.Activated += new System.EventHandler(this.frmAssessment_Activated);
             this.panelPopup.ResumeLayout(false);
             this.panel1.ResumeLayout(false);

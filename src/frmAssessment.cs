@@ -115,7 +115,7 @@ namespace BRANELOR
             UpdateButtons();
         }
 
-        private void Reader_Closed(object sender, EventArgs e)
+        private void Assessment_Closed(object sender, EventArgs e)
         {
             // Closing this form ends the whole application.
             log.Debug("Assessment closed");
