@@ -318,10 +318,10 @@ namespace BRANELOR
 			}
 			else
 			{
-				string assemply = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+				string assemblyDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
 				// Only the wrapper movie is loaded here. The lesson file is handed over later,
 				// when the wrapper sends __branelor_playerready.
-				FlashPlayer.Movie = "file://"+assemply+"//wrapper.swf";
+				FlashPlayer.Movie = "file://"+assemblyDirectory+"//wrapper.swf";
 				FlashPlayer.Play();
 			}
 		}
