@@ -93,8 +93,7 @@ namespace BRANELOR.Assessment
                 // the cast fails and the answer is kept.
                 RadioButton radioButtonYes = (RadioButton)panel.Controls[0];
 
-                    // A checked Yes becomes enum value 1, anything else 0.
-                    answer = (YesNo)((radioButtonYes.Checked) ? 1 : 0);
+                    answer = radioButtonYes.Checked ? YesNo.yes : YesNo.no;
             }
             catch (Exception)
             { }
