@@ -34,14 +34,14 @@ namespace BRANELOR
 
             // SHFullScreen returns nonzero on success, so false means the handle was not found or
             // the call failed.
-            return (SHFullScreen(GetWindowHandle(f), iFlag) != 0) ? true : false;
+            return SHFullScreen(GetWindowHandle(f), iFlag) != 0;
         }
 
         public static bool ShowSIPButton(Form f, bool bShow)
         {
             int iFlag = bShow ? SHFS_SHOWSIPBUTTON : SHFS_HIDESIPBUTTON;
 
-            return (SHFullScreen(GetWindowHandle(f), iFlag) != 0) ? true : false;
+            return SHFullScreen(GetWindowHandle(f), iFlag) != 0;
         }
 
         /// <summary>

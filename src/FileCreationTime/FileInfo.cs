@@ -26,12 +26,12 @@ namespace FileCreationTime
 
 		private class Win32
 		{
-			public static uint GENERIC_READ                                = (uint)0x80000000;
-			public static uint GENERIC_WRITE                               = (uint)0x40000000;
-			public static uint CREATE_NEW                                  = (uint)1;
-			public static uint CREATE_ALWAYS                               = (uint)2;
-			public static uint OPEN_EXISTING                               = (uint)3;
-			public static uint FILE_ATTRIBUTE_NORMAL                       = (uint)0x00000080;
+			public static uint GENERIC_READ                                = 0x80000000;
+			public static uint GENERIC_WRITE                               = 0x40000000;
+			public static uint CREATE_NEW                                  = 1;
+			public static uint CREATE_ALWAYS                               = 2;
+			public static uint OPEN_EXISTING                               = 3;
+			public static uint FILE_ATTRIBUTE_NORMAL                       = 0x00000080;
 
 			[DllImport("coredll.dll", EntryPoint = "SetFileTime")]
 			public static extern bool SetFileTime(IntPtr hFile, ref Int64 lpCreationTime, ref Int64 lpLastAccessTime, ref Int64 lpLastWriteTime);
