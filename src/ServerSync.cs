@@ -110,10 +110,6 @@ namespace BRANELOR
 			
 			try
 			{
-				//create a local directory object
-				DirectoryInfo localDirectory = new DirectoryInfo
-					(AppSettings.ContentLocation);
-
 				//Create a new authentication header object
 				AuthHeader authHeader = new AuthHeader();
 				
@@ -351,10 +347,6 @@ namespace BRANELOR
 
             try
 			{
-				//create a local directory object
-				DirectoryInfo localDirectory = new DirectoryInfo
-					(AppSettings.ContentLocation);
-
 				//Create a new authentication header object
 				AuthHeader authHeader = new AuthHeader();
 				

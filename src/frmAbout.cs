@@ -117,11 +117,7 @@ namespace BRANELOR
 
         private void About_Load(object sender, System.EventArgs e)
         {  
-            System.Reflection.Assembly assemblyInfo; 
-
-            assemblyInfo = System.Reflection.Assembly.GetExecutingAssembly(); 
-
-            labelVersion.Text = "Version: " + assemblyInfo.GetName().Version.ToString();
+            labelVersion.Text = "Version: " + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
     	}
 	}
 }
