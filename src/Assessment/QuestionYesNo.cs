@@ -93,7 +93,7 @@ namespace BRANELOR.Assessment
                 // the cast fails and the answer is kept.
                 RadioButton radioButtonYes = (RadioButton)panel.Controls[0];
 
-                    answer = radioButtonYes.Checked ? YesNo.yes : YesNo.no;
+                answer = radioButtonYes.Checked ? YesNo.yes : YesNo.no;
             }
             catch (Exception)
             { }
